@@ -37,7 +37,7 @@ namespace SFML
         {
             // Once any part of the sprite overlaps the rail line, it is pushed back left so the
             // Assassin cannot walk onto the tracks.
-            if(Position.X + Texture.Size.X*(Scale.X)*(0.5f) > Station.RailWay.Position.X)
+            if(Position.X + Texture.Size.X*System.Math.Abs(Scale.X)*(0.5f) > Station.RailWay.Position.X)
                 velocity.X = -1;
 
             base.Update();
@@ -82,13 +82,12 @@ namespace SFML
             }
             else
             {
-                // When facing left the X scale is negative, so the width is negated to keep it
-                // positive.
-                tasingArea = new FloatRect(Position.X, Position.Y, Scale.X * Texture.Size.X*(-1), Scale.Y * Texture.Size.Y);
+                // When facing left the X scale is negative, so the area starts one width to the
+                // left and the width is negated to keep it positive.
+                tasingArea = new FloatRect(Position.X + Scale.X * Texture.Size.X, Position.Y, Scale.X * Texture.Size.X*(-1), Scale.Y * Texture.Size.Y);
             }
             
-            // This rectangle stores right and bottom edges where width and height are expected.
-            FloatRect spy = new FloatRect(Game.Spy.Position.X, Game.Spy.Position.Y, Game.Spy.Position.X + Game.Spy.Scale.X * Game.Spy.Texture.Size.X, Game.Spy.Position.Y + Game.Spy.Scale.Y * Game.Spy.Texture.Size.Y);
+            FloatRect spy = new FloatRect(Game.Spy.Position.X, Game.Spy.Position.Y, System.Math.Abs(Game.Spy.Scale.X) * Game.Spy.Texture.Size.X, Game.Spy.Scale.Y * Game.Spy.Texture.Size.Y);
 
             if (tasingArea.Top < spy.Top + spy.Height &&
                 tasingArea.Top + tasingArea.Height > spy.Top &&

@@ -261,7 +261,7 @@ namespace SFML
 
         public bool detectCollision(Objective building, bool solid)
         {
-            float Right = Position.X + Texture.Size.X * Scale.X;
+            float Right = Position.X + Texture.Size.X * Math.Abs(Scale.X);
             float Bottom = Position.Y + Texture.Size.Y * Scale.Y;
             float BuildingBottom = building.Position.Y + building.Texture.Size.Y * building.Scale.Y;
             float BuildingRight = building.Position.X + building.Texture.Size.X * building.Scale.X;

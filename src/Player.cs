@@ -77,12 +77,11 @@ namespace SFML
             else
                 if (Position.X >= (VideoMode.DesktopMode.Width - Texture.Size.X * Scale.Y))
                     velocity.X = -bounce;
-                else
-                    if (Position.Y <= 0)
-                        velocity.Y = bounce;
-                    else
-                        if (Position.Y >= (VideoMode.DesktopMode.Height - Texture.Size.Y * Scale.Y))
-                            velocity.Y = -bounce;
+            if (Position.Y <= 0)
+                velocity.Y = bounce;
+            else
+                if (Position.Y >= (VideoMode.DesktopMode.Height - Texture.Size.Y * Scale.Y))
+                    velocity.Y = -bounce;
             // Drag is applied after input and bounce, so a bounce speed of 2 leaves at 2 * drag.
             velocity *= drag;
 
@@ -102,7 +101,7 @@ namespace SFML
         /// </summary>
         public bool detectCollision(Objective building, bool solid)
         {
-            float right = Position.X + Texture.Size.X * Scale.X;
+            float right = Position.X + Texture.Size.X * System.Math.Abs(Scale.X);
             float bottom = Position.Y + Texture.Size.Y * Scale.Y;
             float buildingBottom = building.Position.Y + building.Texture.Size.Y * building.Scale.Y;
             // Despite its name this is the objective's right edge.

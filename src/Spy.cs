@@ -30,9 +30,9 @@ namespace SFML
 		{
             base.Update();
             
-            // Blocks crossing onto the tracks by sprite midpoint; the only way through is a
+            // Blocks crossing onto the tracks by the sprite's right edge; the only way through is a
             // finished checklist, the clock at zero and the train waiting.
-            if (Position.X + Texture.Size.X * Scale.X * 0.5f > Station.RailWay.Position.X)
+            if (Position.X + Texture.Size.X * System.Math.Abs(Scale.X) * 0.5f > Station.RailWay.Position.X)
             {
                 if (!CheckList.done)
                     velocity.X = -1;

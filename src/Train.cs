@@ -25,9 +25,11 @@ namespace SFML
         public string trainState = "Arriving";
 
         public bool OnScreen = true;
+        private string direction;
 
         public Train(string direction, string behaviour, int railLane)
         {
+            this.direction = direction;
             if (behaviour == "Stopping")
             {
                 // Stopping trains start at 6.5 and decay by 0.994 per frame, reaching 0.1 in about
@@ -65,7 +67,7 @@ namespace SFML
             if (trainState == "Arriving")
             {
                 speed *= DECELERATION;
-                if (speed <= 0.1f)
+                if (Math.Abs(speed) <= 0.1f)
                 {
                     trainState = "Waiting";
                     speed = 0;
@@ -98,7 +100,7 @@ namespace SFML
                 if (timeToLeave.TotalSeconds <= 0)
                 {
                     trainState = "Leaving";
-                    speed = 0.1f;
+                    speed = direction == "Up" ? -0.1f : 0.1f;
                     Station.RailWay.Solid = true;
                 }
             }
@@ -116,9 +118,9 @@ namespace SFML
                 Carriages[i].Position = MathHelper.AddVectors(Carriages[i].Position, new Vector2f(0, speed));
             }
 
-            // OnScreen turns false once the rear carriage passes the bottom edge, which lets
-            // Station replace the train.
-            if(Carriages[0].Position.Y > VideoMode.DesktopMode.Height || Carriages[Carriages.Count-1].Texture.Size.Y + Carriages[Carriages.Count-1].Texture.Size.Y * Carriages[Carriages.Count-1].Scale.Y < 0)
+            // OnScreen turns false once the rear carriage passes the bottom edge, or the engine the
+            // top edge, which lets Station replace the train.
+            if(Carriages[0].Position.Y > VideoMode.DesktopMode.Height || Carriages[Carriages.Count-1].Position.Y + Carriages[Carriages.Count-1].Texture.Size.Y * Carriages[Carriages.Count-1].Scale.Y < 0)
                 OnScreen = false;
             else
                 OnScreen = true;

@@ -63,6 +63,8 @@ public class GameTests
         {
             Assert.Equal(i, CheckList.ticks.Values.Count(tick => tick.Scale.X == 0.6f));
             Assert.False(CheckList.done);
+            if (i == 3)
+                Hold("Left", () => Frames(1));
             Place(Game.Spy, stops[i].Position.X - 20, stops[i].Position.Y + 10);
         }
         Assert.True(CheckList.done);
@@ -109,6 +111,18 @@ public class GameTests
         Frames(1, 1);
         Assert.NotSame(train, Station.Train);
         Assert.Equal("Arriving", Station.Train.trainState);
+
+        // An upward train slows in as a downward one does, leaves upward, and is off screen once past the top.
+        var up = new Train("Up", "Stopping", 2);
+        var cars = Field<List<Carriage>>(up, "Carriages");
+        up.Update(Delta);
+        Assert.Equal("Arriving", up.trainState);
+        Assert.False(up.OnScreen);
+        up.trainState = "Waiting";
+        float y = cars[0].Position.Y;
+        up.Update(Delta);
+        Assert.Equal("Leaving", up.trainState);
+        Assert.True(cars[0].Position.Y < y);
     }
 
     [Fact]
@@ -154,6 +168,16 @@ public class GameTests
         Assert.Same(Field<Texture>(assassin, "tasing"), assassin.Texture);
         Assert.True(commuter.beingTased);
         FramesUntil(() => !Game.Commuters.Contains(commuter), 300);
+
+        // Facing left, it tases what is on its left and is kept off the rails by its right edge.
+        Hold("a", () => Frames(1));
+        var ahead = new Commuter("Entrance") { Position = assassin.Position + new Vector2f(-60, 0) };
+        Game.Commuters.Add(ahead);
+        Hold("space", () => Frames(1));
+        Assert.True(ahead.beingTased);
+        assassin.newPosition = new Vector2f(Station.RailWay.Position.X - 5, assassin.Position.Y);
+        Frames(40);
+        Assert.True(assassin.Position.X + 20 <= Station.RailWay.Position.X);
     }
 
     [Fact]

@@ -89,6 +89,10 @@ public class RuleTests
         Game.CountDown.Time = TimeSpan.Zero;
         Station.Train = new Train("Down", "Stopping", 2);
         AssertPushedBack();
+        Hold("Left", () => Frames(1));
+        Game.Spy.newPosition = new Vector2f(Station.RailWay.Position.X - 5, H * 0.5f);
+        Frames(40);
+        Assert.True(Game.Spy.Position.X + 20 <= Station.RailWay.Position.X);
     }
 
     static void AssertPushedBack()
@@ -119,26 +123,24 @@ public class RuleTests
     [Fact]
     public void A_commuter_is_kept_off_the_rail_until_a_train_waits()
     {
-        // A commuter whose last leg runs right, onto the platform, as it walks up to it from the hall.
-        Commuter commuter;
-        List<Vector2f> waypoints;
-        do
+        // Its last leg runs right onto the platform, then left, as it walks up to it from the hall.
+        foreach (float turn in new[] { -10f, 10f })
         {
-            commuter = new Commuter("Entrance");
-            waypoints = Field<List<Vector2f>>(commuter, "Waypoints");
+            var commuter = new Commuter("Entrance");
+            var waypoints = Field<List<Vector2f>>(commuter, "Waypoints");
+            waypoints[^2] = waypoints[^1] + new Vector2f(turn, 0);
+            commuter.WaypointNumber = waypoints.Count - 1;
+            commuter.Position = new Vector2f(Station.RailWay.Position.X - 45, waypoints[^1].Y);
+            Station.RailWay.Solid = true;
+            for (int i = 0; i < 300; i++)
+                commuter.Update(Delta);
+            Assert.True(commuter.Position.X < Station.RailWay.Position.X - 35);
+            Assert.False(commuter.Remove);
+            Station.RailWay.Solid = false;
+            for (int i = 0; i < 3000 && !commuter.Remove; i++)
+                commuter.Update(Delta);
+            Assert.True(commuter.Remove);
         }
-        while (waypoints[^2].X >= waypoints[^1].X);
-        commuter.WaypointNumber = waypoints.Count - 1;
-        commuter.Position = new Vector2f(Station.RailWay.Position.X - 45, waypoints[^1].Y);
-        Station.RailWay.Solid = true;
-        for (int i = 0; i < 300; i++)
-            commuter.Update(Delta);
-        Assert.True(commuter.Position.X < Station.RailWay.Position.X - 35);
-        Assert.False(commuter.Remove);
-        Station.RailWay.Solid = false;
-        for (int i = 0; i < 3000 && !commuter.Remove; i++)
-            commuter.Update(Delta);
-        Assert.True(commuter.Remove);
     }
 
     [Fact]
