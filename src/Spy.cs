@@ -77,7 +77,7 @@ namespace SFML
                 drag = 0.7f;
 
             if (!isRight)
-                width = (long) (Texture.Size.X * ulong.MaxValue);
+                width = Texture.Size.X * -1;
 
             else
                 width = Texture.Size.X;
