@@ -104,12 +104,11 @@ namespace SFML
             float right = Position.X + Texture.Size.X * System.Math.Abs(Scale.X);
             float bottom = Position.Y + Texture.Size.Y * Scale.Y;
             float buildingBottom = building.Position.Y + building.Texture.Size.Y * building.Scale.Y;
-            // Despite its name this is the objective's right edge.
-            float buildingLeft = building.Position.X + building.Texture.Size.X * building.Scale.X;
+            float buildingRight = building.Position.X + building.Texture.Size.X * building.Scale.X;
 
             // The cases are tried top, left, right, bottom; the first match wins, so a corner
             // overlap reports only that side.
-            if (bottom >= building.Position.Y && right >= building.Position.X && Position.X <= buildingLeft && Position.Y < building.Position.Y)
+            if (bottom >= building.Position.Y && right >= building.Position.X && Position.X <= buildingRight && Position.Y < building.Position.Y)
             {
                 if (solid)
                     velocity.Y = -bounce;
@@ -121,13 +120,13 @@ namespace SFML
                     velocity.X = -bounce;
                 return true;
             }
-            if (bottom >= building.Position.Y && Position.X <= buildingLeft && right > buildingLeft && Position.Y <= buildingBottom)
+            if (bottom >= building.Position.Y && Position.X <= buildingRight && right > buildingRight && Position.Y <= buildingBottom)
             {
                 if (solid)
                     velocity.X = bounce;
                 return true;
             }
-            if (Position.X <= buildingLeft && right >= building.Position.X && Position.Y <= buildingBottom && bottom > buildingBottom)
+            if (Position.X <= buildingRight && right >= building.Position.X && Position.Y <= buildingBottom && bottom > buildingBottom)
             {
                 if (solid)
                     velocity.Y = bounce;
