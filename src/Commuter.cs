@@ -197,8 +197,7 @@ namespace SFML
                 // set, before its next Update. animate() has already read this index and the
                 // previous one.
                 Vector2f nextObjective = Waypoints[WaypointNumber];
-                Vector2f newNextObjective = new Vector2f(nextObjective.X, nextObjective.Y);
-                Vector2f difference = MathHelper.SubtractVector(newNextObjective, Position);
+                Vector2f difference = MathHelper.SubtractVector(nextObjective, Position);
 
                 //detect collision with platform
                 if (detectCollision(Station.RailWay, Station.RailWay.Solid))

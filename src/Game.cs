@@ -127,13 +127,11 @@ namespace SFML
             // Removal is deferred to a second list because removing from Commuters inside its
             // foreach would throw.
             List<Commuter> remove = new List<Commuter>();
-            Commuter co;
             foreach(Commuter commuter in Commuters)
             {
-                co = commuter;
-                co.Draw(window, delta);
-                if(co.Remove)
-                    remove.Add(co);
+                commuter.Draw(window, delta);
+                if(commuter.Remove)
+                    remove.Add(commuter);
             }
 
             foreach(Commuter commuter in remove)
