@@ -65,18 +65,18 @@ namespace SFML
                 case ObjectiveType.RailWayExtra:
                     Texture = Assets.GetImage("train_tracks.png");
                     Scale = new Vector2f(0.4f, (float)(VideoMode.DesktopMode.Height) / Texture.Size.Y);
-                    Position = new Vector2f(VideoMode.DesktopMode.Width - 0.4f * (Texture.Size.X), 0);
+                    Position = new Vector2f(VideoMode.DesktopMode.Width - Scale.X * Texture.Size.X, 0);
                     break;
                 case ObjectiveType.Entrance:
                     Texture = Assets.GetImage("prototype_entrance.png");
                     Scale = new Vector2f(0.125f, 0.125f);
-                    Position = new Vector2f(250, VideoMode.DesktopMode.Height / 2f - 0.125f * Texture.Size.Y);
+                    Position = new Vector2f(250, VideoMode.DesktopMode.Height / 2f - Scale.Y * Texture.Size.Y);
                     break;
 
                 default:
                     Texture = Assets.GetImage("crate.png");
                     Scale = new Vector2f(0.125f, 0.125f);
-                    Position = new Vector2f(VideoMode.DesktopMode.Width / 2f - 0.125f * Texture.Size.X, VideoMode.DesktopMode.Height / 2f - 0.125f * Texture.Size.Y);
+                    Position = new Vector2f(VideoMode.DesktopMode.Width / 2f - Scale.X * Texture.Size.X, VideoMode.DesktopMode.Height / 2f - Scale.Y * Texture.Size.Y);
                     break;
             }
             Texture.Smooth = true;
