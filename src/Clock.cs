@@ -38,7 +38,7 @@ namespace SFML
             // Keeps the first five characters, hh:mm, of the TimeSpan text. Once Time goes
             // negative a minus sign leads, but the display then shows ARRIVING anyway.
             text = text.Remove(5);
-            if (Time > new TimeSpan(0, 0, 0))
+            if (Time > TimeSpan.Zero)
                 clock.DisplayedString = text;
             else
                 clock.DisplayedString = "ARRIVING";

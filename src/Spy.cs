@@ -38,7 +38,7 @@ namespace SFML
                     velocity.X = -1;
                 else
                 {
-                    if (Game.CountDown.Time <= new System.TimeSpan(0, 0, 0))
+                    if (Game.CountDown.Time <= System.TimeSpan.Zero)
                     {
                         if (Station.Train.trainState == "Waiting")
                             Game.GameState = "SpyWin";

@@ -84,7 +84,7 @@ namespace SFML
                     }
                 }
             }
-            else if (Game.CountDown.Time <= new TimeSpan(0, 0, 0))
+            else if (Game.CountDown.Time <= TimeSpan.Zero)
             {
                 // Once the countdown reaches zero, a new stopping train comes as soon as the old
                 // one leaves the screen, with no interval.
