@@ -11,7 +11,7 @@ using Xunit;
 using static Play;
 
 /// <summary>
-/// One test for each job of the game, through Game as Program runs it.
+/// One test for each thing the game sets out to do, through Game as Program runs it.
 /// </summary>
 [Collection("Game")]
 public class GameTests

@@ -8,7 +8,7 @@ using Xunit;
 using static Play;
 
 /// <summary>
-/// The rules the jobs rest on, grouped by the part that holds them.
+/// The rules that play rests on, grouped by the part that holds them.
 /// </summary>
 [Collection("Game")]
 public class RuleTests
